@@ -18,6 +18,8 @@ public class DifficultySelectManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		// Statics outlive scene loads, and a difficulty loads the game with the pop-up still open.
+		s_isOpen = false;
 		bg = transform.FindChild ("Canvas").FindChild ("bg");
 		easy = transform.FindChild ("Canvas").FindChild ("easy");
 		medium = transform.FindChild ("Canvas").FindChild ("medium");
