@@ -47,9 +47,9 @@ namespace UnityEngine
 					m_spin += m_torque * dt * 180 / (float)Math.PI;
 					transform.Rotate (new Vector3 (0, 0, m_spin * dt));
 				}
-				float before = Bottom ();
-				transform.position = transform.position + (Vector3)(velocity * dt);
 				Collider2D own = GetComponent<Collider2D> ();
+				float before = own == null ? transform.position.y : own.area.min.y;
+				transform.position = transform.position + (Vector3)(velocity * dt);
 				Bounds me = own == null ? new Bounds (transform.position, Vector3.zero) : own.area;
 				foreach (Collider2D ground in Physics2D.Colliders (-1)) {
 					Bounds box = ground.area;
@@ -64,11 +64,6 @@ namespace UnityEngine
 			}
 			m_force = Vector2.zero;
 			m_torque = 0;
-		}
-
-		private float Bottom () {
-			Collider2D own = GetComponent<Collider2D> ();
-			return own == null ? transform.position.y : own.area.min.y;
 		}
 	}
 
