@@ -4,6 +4,8 @@
 // commands, one a line on standard input.
 using System;
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -149,18 +151,10 @@ public static class Host {
 		GameObject sfx = new GameObject ("SfxManager");
 		SfxManager manager = sfx.AddComponent<SfxManager> ();
 		manager.source = sfx.AddComponent<AudioSource> ();
-		manager.detonatorUp = Clip ("detonatorUp");
-		manager.win = Clip ("win");
-		manager.bone1 = Clip ("bone1");
-		manager.bone2 = Clip ("bone2");
-		manager.bone3 = Clip ("bone3");
-		manager.bomb = Clip ("bomb");
-		manager.on = Clip ("on");
-		manager.off = Clip ("off");
-		manager.star1 = Clip ("star1");
-		manager.star2 = Clip ("star2");
-		manager.star3 = Clip ("star3");
-		manager.error = Clip ("error");
+		// The twelve clips, each named as its field.
+		foreach (FieldInfo field in typeof (SfxManager).GetFields ().Where (f => f.FieldType == typeof (AudioClip))) {
+			field.SetValue (manager, Clip (field.Name));
+		}
 		new GameObject ("AdManager").AddComponent<AdManager> ();
 		new GameObject ("GoToMain").AddComponent<GoToMain> ();
 	}
