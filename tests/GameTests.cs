@@ -97,6 +97,12 @@ public class GameTests : IDisposable {
 		Drag (p_bone, p_bone.transform.position + new Vector3 (0, 2, 0));
 	}
 
+	private void PlaceAll () {
+		foreach (BoneStats bone in Bones ()) {
+			Drag (bone, bone.origPos);
+		}
+	}
+
 	/// <summary>
 	/// Blows the bones, drops the first one away from its place p_misses times, puts every bone
 	/// home and waits for the results' stars.
@@ -107,9 +113,7 @@ public class GameTests : IDisposable {
 			Miss (Bones ()[0]);
 			Run ("wait 1.5");
 		}
-		foreach (BoneStats bone in Bones ()) {
-			Drag (bone, bone.origPos);
-		}
+		PlaceAll ();
 		Run ("wait 4.5");
 	}
 
@@ -298,9 +302,7 @@ public class GameTests : IDisposable {
 		Choose (1, 1);
 		Detonate ();
 		Output ();
-		foreach (BoneStats bone in Bones ()) {
-			Drag (bone, bone.origPos);
-		}
+		PlaceAll ();
 		string output = Output ();
 		Assert.Contains ("sound: music stops", output);
 		Assert.Contains ("sound: win", output);
@@ -387,9 +389,7 @@ public class GameTests : IDisposable {
 		Start ();
 		Choose (1, 1);
 		Detonate ();
-		foreach (BoneStats bone in Bones ()) {
-			Drag (bone, bone.origPos);
-		}
+		PlaceAll ();
 		Run ("key escape", "wait 2");
 		Assert.Null (Find ("DinoLevelManager"));
 		Run ("wait 1", "key escape", "wait 2");
