@@ -16,6 +16,7 @@ public class ThrowBombs : MonoBehaviour
 		Vector3 dest = new Vector3(1.5f, 1.5f, 1.5f);
 		while (true)
 		{	
+			yield return new WaitForFixedUpdate();
 			p_bomb.transform.localScale = Vector3.Lerp(p_bomb.transform.localScale, dest, Time.deltaTime * 10f);
 			
 			if (Vector3.Distance(p_bomb.transform.localScale, dest) < 0.01f)

@@ -243,10 +243,21 @@ public class GameTests : IDisposable {
 	[Fact]
 	public void Detonator_RisesWithItsSound_ATapBlowsTheBombsAndFreesTheBones_ASecondTapDoesNothing () {
 		Start ();
-		Choose (1, 1);
+		Run (Tap (DinoX (1), 2), "wait 1", Tap (DinoX (1), -3));
+		// Each bomb grows toward 1.5 over frames: its first change of scale is a step, not the whole.
+		Dictionary<Transform, float> firstScales = new Dictionary<Transform, float> ();
+		for (int i = 0; i < 225; i++) {
+			Run ("wait 0.02");
+			foreach (Transform bomb in Find ("ThrowBombs")?.transform.Cast<Transform> () ?? new Transform[0]) {
+				if (bomb.localScale.x != 1 && !firstScales.ContainsKey (bomb)) {
+					firstScales[bomb] = bomb.localScale.x;
+				}
+			}
+		}
 		Transform bombs = Find ("ThrowBombs").transform;
+		Assert.Equal (bombs.childCount, firstScales.Count);
+		Assert.All (firstScales.Values, s => Assert.InRange (s, 1.01f, 1.2f));
 		Assert.InRange (bombs.childCount, 3, 5);
-		Run ("wait 2.5");
 		Assert.Contains ("sound: detonatorUp", Output ());
 		Assert.Equal (new Vector3 (0, 0, -1), Find ("detonator").transform.position);
 		Assert.All (Bones (), b => Assert.True (b.GetComponent<Rigidbody2D> ().isKinematic));
