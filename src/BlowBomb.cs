@@ -59,9 +59,9 @@ public class BlowBomb : MonoBehaviour {
 	/// </summary>
 	IEnumerator BlowUpBombs () {
 		yield return new WaitForSeconds (0.3f);
-		foreach (Transform bombTrans in boneHolder) {
-			bombTrans.GetComponent<Rigidbody2D>().isKinematic = false;
-			bombTrans.GetComponent<Rigidbody2D>().gravityScale = 1f;
+		foreach (Transform boneTrans in boneHolder) {
+			boneTrans.GetComponent<Rigidbody2D>().isKinematic = false;
+			boneTrans.GetComponent<Rigidbody2D>().gravityScale = 1f;
 		}
 		int boneLayer = 1 << LayerMask.NameToLayer ("bones");
 		foreach (Transform bombTrans in bombholder) {

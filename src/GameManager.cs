@@ -24,8 +24,8 @@ public class GameManager : MonoBehaviour
 	
 	public void Back()
 	{
-		GameObject li = Instantiate(Resources.Load("prefabs/loading")) as GameObject;
-		li.GetComponent<LoadingScreen>().levelName = "menu";
+		GameObject loadObj = Instantiate(Resources.Load("prefabs/loading")) as GameObject;
+		loadObj.GetComponent<LoadingScreen>().levelName = "menu";
 	}
 	
 	/// <summary>
@@ -33,12 +33,12 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	private IEnumerator UpBack()
 	{
-		GameObject go = GameObject.FindWithTag("backButton");
+		GameObject backButton = GameObject.FindWithTag("backButton");
 		float timer = 3.0f;
 		while (true)
 		{
 			yield return new WaitForFixedUpdate();
-			go.transform.position = Vector3.Lerp(go.transform.position, go.transform.position + go.transform.up * -10f, Time.deltaTime * 50f);
+			backButton.transform.position = Vector3.Lerp(backButton.transform.position, backButton.transform.position + backButton.transform.up * -10f, Time.deltaTime * 50f);
 			
 			timer -= Time.deltaTime;
 			if (timer < 0f)

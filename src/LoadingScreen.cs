@@ -25,8 +25,8 @@ public class LoadingScreen : MonoBehaviour
 				// The integer upper bound is exclusive, so this is 0 to 3. Each value tries a
 				// different network first and falls back through the rest in its own order. If
 				// none is ready, no ad is shown.
-				int num = Random.Range(0, 4);
-				if (num == 0)
+				int firstNetwork = Random.Range(0, 4);
+				if (firstNetwork == 0)
 				{
 					Debug.Log ("ADMOBLOADED: " + AdManager.instance.admobInterstitialView.IsLoaded());
 					if (AdManager.instance.admobInterstitialView.IsLoaded())
@@ -46,7 +46,7 @@ public class LoadingScreen : MonoBehaviour
 						AdColony.ShowVideoAd("YOUR_ADCOLONY_ZONE_ID");
 					}
 				} else
-				if (num == 1)
+				if (firstNetwork == 1)
 				{
 					Debug.Log ("CHARTBOOSTLOADED: " + ChartboostSDK.Chartboost.hasInterstitial(ChartboostSDK.CBLocation.GameScreen));
 					if (ChartboostSDK.Chartboost.hasInterstitial(ChartboostSDK.CBLocation.GameScreen))
@@ -66,7 +66,7 @@ public class LoadingScreen : MonoBehaviour
 						AdColony.ShowVideoAd("YOUR_ADCOLONY_ZONE_ID");
 					}
 				} else
-				if (num == 2)
+				if (firstNetwork == 2)
 				{
 					if (UnityEngine.Advertisements.Advertisement.IsReady())
 					{
@@ -85,7 +85,7 @@ public class LoadingScreen : MonoBehaviour
 						AdColony.ShowVideoAd("YOUR_ADCOLONY_ZONE_ID");
 					}
 				} else
-				if (num == 3)
+				if (firstNetwork == 3)
 				{
 					if (AdColony.IsVideoAvailable("YOUR_ADCOLONY_ZONE_ID"))
 					{

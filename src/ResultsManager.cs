@@ -8,14 +8,14 @@ public class ResultsManager : MonoBehaviour
 	
 	public void Menu()
 	{
-		GameObject li = Instantiate(Resources.Load("prefabs/loading")) as GameObject;
-		li.GetComponent<LoadingScreen>().levelName = "menu";
+		GameObject loadObj = Instantiate(Resources.Load("prefabs/loading")) as GameObject;
+		loadObj.GetComponent<LoadingScreen>().levelName = "menu";
 	}
 	
 	public void Restart()
 	{
-		GameObject li = Instantiate(Resources.Load("prefabs/loading")) as GameObject;
-		li.GetComponent<LoadingScreen>().levelName = "game";
+		GameObject loadObj = Instantiate(Resources.Load("prefabs/loading")) as GameObject;
+		loadObj.GetComponent<LoadingScreen>().levelName = "game";
 	}
 	
 	public void Next()
@@ -62,8 +62,8 @@ public class ResultsManager : MonoBehaviour
 		
 		// For example, star 2 on level 3 gives "difficulty2/stegosaurus".
 		GameManager.s_loadBones = "difficulty" + difficulty + "/" + levelName;
-		GameObject li = Instantiate(Resources.Load("prefabs/loading")) as GameObject;
-		li.GetComponent<LoadingScreen>().levelName = "game";
+		GameObject loadObj = Instantiate(Resources.Load("prefabs/loading")) as GameObject;
+		loadObj.GetComponent<LoadingScreen>().levelName = "game";
 	}
 	
 	private IEnumerator EvaluateResults()

@@ -53,13 +53,13 @@ public class ThrowBombs : MonoBehaviour
 	void Start ()
 	{
 		// The integer upper bound is exclusive, so 3 to 5 bombs.
-		int num = Random.Range (3, 6);
-		for (int i = 0; i < num; i ++)
+		int bombCount = Random.Range (3, 6);
+		for (int i = 0; i < bombCount; i ++)
 		{
 			// Spawned off screen at y -8 and parented to this object.
-			GameObject bm = Instantiate(bomb, new Vector3(0f, -8f, 0f), Quaternion.identity) as GameObject;
-			bm.transform.parent = transform;
-			StartCoroutine(GoThrow(bm));
+			GameObject bombObj = Instantiate(bomb, new Vector3(0f, -8f, 0f), Quaternion.identity) as GameObject;
+			bombObj.transform.parent = transform;
+			StartCoroutine(GoThrow(bombObj));
 		}
 	}
 }
