@@ -16,10 +16,8 @@ public class BoneControls : MonoBehaviour {
 	private void AddChildrenToBounds ( Transform child ){
 		foreach (Transform childOfChild in child) {
 			if (childOfChild.GetComponent<Renderer> ()) {
-				Bounds beforeBounds = childOfChild.GetComponent<Renderer>().bounds;
-				currBounds.Encapsulate (beforeBounds.min);
-				Bounds afterBounds = childOfChild.GetComponent<Renderer>().bounds;
-				currBounds.Encapsulate (afterBounds.max);
+				currBounds.Encapsulate (childOfChild.GetComponent<Renderer>().bounds.min);
+				currBounds.Encapsulate (childOfChild.GetComponent<Renderer>().bounds.max);
 			}
 			AddChildrenToBounds (childOfChild);
 		}

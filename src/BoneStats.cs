@@ -37,10 +37,8 @@ public class BoneStats : MonoBehaviour {
 				continue;
 			}
 			if (childOfChild.GetComponent<Renderer> ()) {
-				Bounds beforeBounds = childOfChild.GetComponent<Renderer>().bounds;
-				origBounds.Encapsulate (beforeBounds.min);
-				Bounds afterBounds = childOfChild.GetComponent<Renderer>().bounds;
-				origBounds.Encapsulate (afterBounds.max);
+				origBounds.Encapsulate (childOfChild.GetComponent<Renderer>().bounds.min);
+				origBounds.Encapsulate (childOfChild.GetComponent<Renderer>().bounds.max);
 			}
 			AddChildrenToBounds (childOfChild);
 		}
@@ -106,7 +104,7 @@ public class BoneStats : MonoBehaviour {
 
 	void ShowResults () {
 		transform.parent.GetComponent<Animation>().Stop ();
-		GameObject resultsObj = Instantiate (Resources.Load ("prefabs/results"), Vector3.zero, Quaternion.identity) as GameObject;
+		Instantiate (Resources.Load ("prefabs/results"), Vector3.zero, Quaternion.identity);
 	}
 
 

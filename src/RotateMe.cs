@@ -11,7 +11,7 @@ public class RotateMe : MonoBehaviour
 			yield return new WaitForFixedUpdate();
 			
 			// About 100 degrees per second around z, advanced once per physics step.
-			transform.Rotate(new Vector3(0f, 0f, 1f) * Time.deltaTime * 100f);
+			transform.Rotate(Vector3.forward * Time.deltaTime * 100f);
 		}
 	}
 	
